@@ -17,6 +17,8 @@ public class GameTests
 
     static T Find<T>(string name) => GameObject.Find(name).GetComponent<T>();
 
+    static string Saved() => File.ReadAllText(Path.Combine(Application.persistentDataPath, "gameData.json"));
+
     static void PlayUntil(Func<bool> done)
     {
         for (int frame = 0; !done(); frame++)
@@ -96,7 +98,7 @@ public class GameTests
 
         stand.UpgradeDamage();
         Assert.Equal(("90", "20", "Lv.1"), (stand.textGold.text, stand.textDamageCost.text, stand.textDamageLv.text));
-        Assert.Contains("\"sorcererDamageLv\":1", File.ReadAllText(Path.Combine(Application.persistentDataPath, "gameData.json")));
+        Assert.Contains("\"sorcererDamageLv\":1", Saved());
         stand.Close();
         Assert.False(stand.generalUpgradeUI.activeSelf || stand.player.inUI);
     }
@@ -141,7 +143,7 @@ public class GameTests
         PlayUntil(() => manager.textLife.text == "13");
         PlayUntil(() => manager.textWave.text != "1 - 1");
         Assert.Equal(("2 - 1", "14", "44"), (manager.textWave.text, manager.textLife.text, manager.textGold.text));
-        Assert.Contains("\"waveLevel\":2", File.ReadAllText(Path.Combine(Application.persistentDataPath, "gameData.json")));
+        Assert.Contains("\"waveLevel\":2", Saved());
     }
 
     [Fact]
@@ -201,7 +203,7 @@ public class GameTests
         ui.CloseUIClose();
         Assert.False(ui.UIClose.activeSelf);
         ui.GoToCamp();
-        Assert.Contains("\"gold\":7", File.ReadAllText(Path.Combine(Application.persistentDataPath, "gameData.json")));
+        Assert.Contains("\"gold\":7", Saved());
         Engine.Frame(0.02f);
         Assert.True(manager == null && GameObject.Find("Player") != null);
     }

@@ -103,7 +103,7 @@ namespace UnityEngine
         }
 
         public static Vector3 down => new Vector3(0f, -1f, 0f);
-        public float magnitude => MathF.Sqrt(x * x + y * y + z * z);
+        internal float magnitude => MathF.Sqrt(x * x + y * y + z * z);
         public Vector3 normalized => magnitude > 1E-05f ? this * (1f / magnitude) : default;
 
         public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
