@@ -37,7 +37,7 @@ namespace UnityEngine
             foreach (var b in behaviours.Where(started.Add))
                 Call(b, "Start");
             foreach (var b in behaviours)
-                if (b.gameObject.activeSelf && !b.destroyed)
+                if (b.gameObject.activeSelf)
                     Call(b, "Update");
             foreach (var o in objects.ToArray())
                 if ((o.destroyIn -= dt) <= 0f)
