@@ -142,7 +142,7 @@ public class GameTests
         Assert.Equal(("1 - 1", "14", 11), (manager.textWave.text, manager.textLife.text, manager.totalEnemyToSpawn));
         PlayUntil(() => manager.textLife.text == "13");
         PlayUntil(() => manager.textWave.text != "1 - 1");
-        Assert.Equal(("2 - 1", "14", "44"), (manager.textWave.text, manager.textLife.text, manager.textGold.text));
+        Assert.Equal(("2 - 1", "14", "11"), (manager.textWave.text, manager.textLife.text, manager.textGold.text));
         Assert.Contains("\"waveLevel\":2", Saved());
     }
 
@@ -183,6 +183,12 @@ public class GameTests
             Engine.Frame(0.02f);
         Assert.True(slime == null);
         Assert.Equal("3", manager.textGold.text);
+        // Two bolts landing in one frame kill the next slime once.
+        PlayUntil(() => manager.enemyList.Count > 0);
+        var next = manager.enemyList[0].GetComponent<Enemy>();
+        next.TakeDamage(3);
+        next.TakeDamage(3);
+        Assert.Equal("6", manager.textGold.text);
     }
 
     [Fact]

@@ -119,15 +119,17 @@ public class GameManager : MonoBehaviour
         }
         else
         {
-            DestroyEnemy(objectToRemove);
+            DestroyEnemy(objectToRemove, false);
         }
     }
 
-    public void DestroyEnemy(GameObject objectToRemove)
+    public void DestroyEnemy(GameObject objectToRemove, bool killed = true)
     {
-        enemyList.Remove(objectToRemove);
+        if (!enemyList.Remove(objectToRemove))
+            return;
         Destroy(objectToRemove);
-        gold += lifeEnemy;
+        if (killed)
+            gold += lifeEnemy;
         textGold.text = gold.ToString();
         if (totalEnemyToSpawn == CountSpawned && enemyList.Count == 0 && life >0)
         {
