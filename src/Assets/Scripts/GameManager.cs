@@ -115,7 +115,7 @@ public class GameManager : MonoBehaviour
         textLife.text = life.ToString();
         if (life <= 0)
         {
-            LooseWave();
+            LoseWave();
         }
         else
         {
@@ -152,7 +152,7 @@ public class GameManager : MonoBehaviour
         SaveData();
     }
 
-    private void LooseWave()
+    private void LoseWave()
     {
         foreach (GameObject objectToRemove in enemyList)
             Destroy(objectToRemove);
